@@ -51,7 +51,7 @@ public class SendMail
     public static bool DispatchEmail(SendMail oDados) {
         bool enviado = true;
         try {
-            using (SmtpClient Server = new SmtpClient("smtp.mailhost.example", 587)) {
+            using (SmtpClient Server = new SmtpClient()) {
 
                 MailMessage MyMail = new System.Net.Mail.MailMessage();
                 MyMail.From = new MailAddress("[SISTEMA] <servidores@mailhost.example>");
