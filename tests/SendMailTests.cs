@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using System.Net;
 using System.Net.Mail;
 using Xunit;
 
@@ -9,7 +8,6 @@ public class SendMailTests : IDisposable
     Process servidor;
 
     public SendMailTests() {
-        ServicePointManager.ServerCertificateValidationCallback = delegate { return true; };
         ProcessStartInfo inicio = new ProcessStartInfo("dotnet", "../../../../stubs/SmtpStandIn/bin/Debug/net10.0/SmtpStandIn.dll") {
             UseShellExecute = false, RedirectStandardOutput = true };
         inicio.EnvironmentVariables["OPENSSL_CONF"] = "../../../../stubs/SmtpStandIn/openssl.cnf";

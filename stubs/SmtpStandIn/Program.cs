@@ -1,4 +1,4 @@
-// Stand-in SMTP server for SendMail: prints each message's recipients, then its text.
+// Stand-in SMTP server for SendMail, trusted by Mono through cert-sync --user: prints each message's recipients, then its text.
 // Mono's SmtpClient speaks TLS 1.0, which OpenSSL 3 refuses: start it with OPENSSL_CONF=stubs/SmtpStandIn/openssl.cnf.
 using System.Buffers;
 using System.Security.Authentication;
@@ -10,8 +10,10 @@ using SmtpServer.Authentication;
 using SmtpServer.Protocol;
 using SmtpServer.Storage;
 
-var certificado = new CertificateRequest("CN=localhost", RSA.Create(2048), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1)
+var certificado = new CertificateRequest("CN=localhost,O=" + Guid.NewGuid(), RSA.Create(2048), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1)
     .CreateSelfSigned(DateTimeOffset.Now, DateTimeOffset.Now.AddDays(1));
+File.WriteAllText("localhost.pem", certificado.ExportCertificatePem());
+System.Diagnostics.Process.Start("cert-sync", "--quiet --user localhost.pem").WaitForExit();
 var opcoes = new SmtpServerOptionsBuilder()
     .Endpoint(e => e.Port(2525).Certificate(certificado).SupportedSslProtocols(SslProtocols.None).AuthenticationRequired())
     .Build();
