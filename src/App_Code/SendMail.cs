@@ -53,7 +53,7 @@ public class SendMail
         try {
             using (SmtpClient Server = new SmtpClient()) {
 
-                MailMessage MyMail = new System.Net.Mail.MailMessage();
+                MailMessage MyMail = new MailMessage();
                 MyMail.From = new MailAddress("[SISTEMA] <servidores@mailhost.example>");
                 MyMail.To.Add(new MailAddress(oDados.emailDestino, oDados.nomeDestino));
                 
