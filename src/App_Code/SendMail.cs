@@ -62,10 +62,9 @@ public class SendMail
                 MyMail.ReplyToList.Add(new MailAddress(oDados.emailRemetente, ""));
 
                 if (oDados.emailCopias != null) {
-                    MailAddressCollection copyColletion = oDados.emailCopias;
-                    if (copyColletion.Count() > 0) {
-                        for (int i = 0; i < copyColletion.Count(); i++) {
-                            MyMail.Bcc.Add(copyColletion[i].ToString());
+                    if (oDados.emailCopias.Count() > 0) {
+                        for (int i = 0; i < oDados.emailCopias.Count(); i++) {
+                            MyMail.Bcc.Add(oDados.emailCopias[i].ToString());
                         }
                     }
                 }
